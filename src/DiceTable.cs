@@ -180,8 +180,7 @@ internal sealed class DieCard : Control
         // six points replaced below with a kite-like shape.
         int n = Sides == 4 ? 3 : Sides == 6 ? 6 : Sides == 8 ? 4 : Sides == 12 ? 10 : 6;
         PointF[] pts = new PointF[n];
-        float start = Sides == 10 ? -90f : Sides == 6 ? -30f : -90f;
-        if (Sides == 6) start = -30f;
+        float start = Sides == 6 ? -30f : -90f;
         for (int i = 0; i < n; i++)
         {
             double a = (start + i * 360.0 / n) * Math.PI / 180.0;
@@ -190,17 +189,16 @@ internal sealed class DieCard : Control
         if (Sides == 10)
             pts = new PointF[] { new PointF(cx, cy - r), new PointF(cx + r * .84f, cy + r * .48f), new PointF(cx + r * .48f, cy + r * .82f),
                                  new PointF(cx, cy + r), new PointF(cx - r * .48f, cy + r * .82f), new PointF(cx - r * .84f, cy + r * .48f) };
-        // Every facet triangle wraps its last edge back to pts[0] through the modulo, so count
-        // must match pts.Length. The d10 replacement also has 6 points.
-        int count = n;
+        // Every facet triangle wraps its last edge back to pts[0] through the modulo, so n must
+        // match pts.Length. The d10 replacement also has 6 points.
         using (LinearGradientBrush b = new LinearGradientBrush(new RectangleF(cx - r, cy - r, r * 2, r * 2),
             ControlPaint.Light(jewel), ControlPaint.Dark(jewel, .65f), 65f))
             g.FillPolygon(b, pts);
         // Faceted triangles from the center, giving a jewel cross-section.
         PointF center = new PointF(cx, cy - r * .02f);
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < n; i++)
         {
-            PointF[] tri = new PointF[] { center, pts[i], pts[(i + 1) % count] };
+            PointF[] tri = new PointF[] { center, pts[i], pts[(i + 1) % n] };
             using (SolidBrush highlight = new SolidBrush(i % 2 == 0 ? Color.FromArgb(30, 255, 255, 255) : Color.FromArgb(42, 0, 0, 0)))
                 g.FillPolygon(highlight, tri);
             using (Pen facet = new Pen(Color.FromArgb(105, 229, 238, 231), 1f)) g.DrawPolygon(facet, tri);
