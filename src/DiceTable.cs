@@ -169,9 +169,9 @@ internal sealed class DieCard : Control
         // d% results are padded to two digits, so 0 displays as 00.
         string text = Rolling ? "Rolling…" : (Value.HasValue ? "Result: " + (Tens ? Value.Value.ToString("00") : Value.Value.ToString()) : "Result: —");
         using (Font f = new Font("Georgia", Math.Max(12f, Width * .074f), FontStyle.Bold))
-        using (SolidBrush text_brush = new SolidBrush(TableForm.Ivory))
+        using (SolidBrush textBrush = new SolidBrush(TableForm.Ivory))
         using (StringFormat sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
-            g.DrawString(text, f, text_brush, new RectangleF(5, Height * .705f, Width - 10, Height * .115f), sf);
+            g.DrawString(text, f, textBrush, new RectangleF(5, Height * .705f, Width - 10, Height * .115f), sf);
     }
 
     private void DrawDie(Graphics g, float cx, float cy, float r)
@@ -215,9 +215,9 @@ internal sealed class DieCard : Control
         // others. Before a first roll, the label is shown instead of a number.
         string text = Rolling ? (Tens ? ((Frame % 10) * 10).ToString("00") : (Frame % Sides + 1).ToString()) : (Value.HasValue ? (Tens ? Value.Value.ToString("00") : Value.Value.ToString()) : label);
         using (Font f = new Font("Georgia", r * .43f, FontStyle.Bold, GraphicsUnit.Pixel))
-        using (SolidBrush value_brush = new SolidBrush(Color.FromArgb(255, 240, 190)))
+        using (SolidBrush valueBrush = new SolidBrush(Color.FromArgb(255, 240, 190)))
         using (StringFormat sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
-            g.DrawString(text, f, value_brush, new RectangleF(cx - r, cy - r * .5f, r * 2, r), sf);
+            g.DrawString(text, f, valueBrush, new RectangleF(cx - r, cy - r * .5f, r * 2, r), sf);
     }
 }
 
