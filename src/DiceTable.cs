@@ -234,7 +234,7 @@ internal sealed class DiceSounds : IDisposable
         {
             // Resources roll1..roll7 match a count of 1..7 dice. Play(count) picks index count -
             // 1.
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < players.Length; i++)
             {
                 streams[i] = Assembly.GetExecutingAssembly()
                     .GetManifestResourceStream("DiceTable.Sounds.roll" + (i + 1) + ".wav");
@@ -257,7 +257,7 @@ internal sealed class DiceSounds : IDisposable
 
     public void Play(int count)
     {
-        if (!Available || count < 1 || count > 7)
+        if (!Available || count < 1 || count > players.Length)
         {
             return;
         }
@@ -293,7 +293,7 @@ internal sealed class DiceSounds : IDisposable
     public void Dispose()
     {
         Stop();
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < players.Length; i++)
         {
             if (players[i] != null)
             {
@@ -367,7 +367,7 @@ internal sealed class TableForm : Form
             ticks++;
             // The offset i desynchronises the faces shown on dice that roll together. Multiplying
             // by 3 makes the face change by more than one step per tick.
-            for (int i = 0; i < 7; i++) if (active[i]) { dice[i].Frame = ticks * 3 + i; dice[i].Invalidate(); }
+            for (int i = 0; i < dice.Length; i++) if (active[i]) { dice[i].Frame = ticks * 3 + i; dice[i].Invalidate(); }
             // The roll resolves after 9 ticks of 65 ms, about 0.6 s. Results are drawn only now,
             // and the animation frames never decide the outcome.
             if (ticks >= 9) FinishRoll();
@@ -403,7 +403,7 @@ internal sealed class TableForm : Form
     private void RollSelected()
     {
         List<int> selected = new List<int>();
-        for (int i = 0; i < 7; i++) if (dice[i].Selected.Checked) selected.Add(i);
+        for (int i = 0; i < dice.Length; i++) if (dice[i].Selected.Checked) selected.Add(i);
         StartRoll(selected.ToArray());
     }
     private void StartRoll(int[] indexes)
@@ -435,7 +435,7 @@ internal sealed class TableForm : Form
     {
         timer.Stop();
         // d% takes Roll(10) - 1 times 10, giving 00, 10 … 90 with equal chance.
-        for (int i = 0; i < 7; i++) if (active[i]) { dice[i].Value = dice[i].Tens ? (DiceMath.Roll(10) - 1) * 10 : DiceMath.Roll(dice[i].Sides); dice[i].Rolling = false; dice[i].Invalidate(); }
+        for (int i = 0; i < dice.Length; i++) if (active[i]) { dice[i].Value = dice[i].Tens ? (DiceMath.Roll(10) - 1) * 10 : DiceMath.Roll(dice[i].Sides); dice[i].Rolling = false; dice[i].Invalidate(); }
             // Controls are re-enabled before the percentile and the roll button are refreshed.
             foreach (DieCard item in dice)
             {
@@ -463,7 +463,7 @@ internal sealed class TableForm : Form
         // The lower row of three cards is centred horizontally, using the same width and gap as
         // the upper row.
         int lowerStart = (w - (cardW * 3 + gap * 2)) / 2;
-        for (int i = 4; i < 7; i++) dice[i].SetBounds(lowerStart + (i - 4) * (cardW + gap), top + cardH + gap, cardW, cardH);
+        for (int i = 4; i < dice.Length; i++) dice[i].SetBounds(lowerStart + (i - 4) * (cardW + gap), top + cardH + gap, cardW, cardH);
         int y = h - 76; int half = (int)(w * .15);
         all.SetBounds(margin, y, half, 44); clear.SetBounds(margin + half + 12, y, half, 44);
         roll.SetBounds((int)(w * .395), y, (int)(w * .29), 48);
