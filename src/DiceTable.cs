@@ -232,8 +232,8 @@ internal sealed class DiceSounds : IDisposable
     {
         try
         {
-            // Resources roll1..roll7 match a count of 1..7 dice. Play(count) picks index count -
-            // 1.
+            // Resources roll1..roll7 match a count of 1..7 dice. Play(count) picks index
+            // count - 1.
             for (int i = 0; i < players.Length; i++)
             {
                 streams[i] = Assembly.GetExecutingAssembly()
@@ -436,12 +436,12 @@ internal sealed class TableForm : Form
         timer.Stop();
         // d% takes Roll(10) - 1 times 10, giving 00, 10 … 90 with equal chance.
         for (int i = 0; i < dice.Length; i++) if (active[i]) { dice[i].Value = dice[i].Tens ? (DiceMath.Roll(10) - 1) * 10 : DiceMath.Roll(dice[i].Sides); dice[i].Rolling = false; dice[i].Invalidate(); }
-            // Controls are re-enabled before the percentile and the roll button are refreshed.
-            foreach (DieCard item in dice)
-            {
-                item.RollButton.Enabled = true;
-                item.Selected.Enabled = true;
-            }
+        // Controls are re-enabled before the percentile and the roll button are refreshed.
+        foreach (DieCard item in dice)
+        {
+            item.RollButton.Enabled = true;
+            item.Selected.Enabled = true;
+        }
         // A percentile is set only when both d10 and d% took part in this roll. Both Values were
         // assigned in the loop above, so .Value cannot throw here.
         if (active[2] && active[3]) percentile = DiceMath.Percentile(dice[3].Value.Value, dice[2].Value.Value);
